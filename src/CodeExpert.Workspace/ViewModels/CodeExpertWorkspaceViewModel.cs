@@ -11,24 +11,19 @@ using Editor.Services.MultiStreamDisplay;
 using Editor.ViewModels;
 
 using Machine.Services.Documentation;
-using Machine.Services.Machine3dViewer;
 using Machine.Services.MachineAssembler;
 using Machine.Services.MachineCompare;
 using Machine.Services.MachineHistoryViewer;
 using Machine.Services.MachineManagement;
-using Machine.Services.ToolAssemblyViewer;
-using Machine.ViewModels;
 
 using MastercamExtensions.Infrastructure;
 using MastercamExtensions.Infrastructure.Commands;
 using MastercamExtensions.Infrastructure.Events;
-using MastercamExtensions.Infrastructure.Metrics;
 using MastercamExtensions.Infrastructure.Services;
 using MastercamExtensions.Infrastructure.Services.FileSystem;
 using MastercamExtensions.Infrastructure.Services.FindReplace;
 using MastercamExtensions.Infrastructure.Services.ProgressDisplay;
 using MastercamExtensions.Infrastructure.Services.WorkspaceManagement;
-using MastercamExtensions.Infrastructure.Diagnostics;
 using MastercamExtensions.Infrastructure.ViewModels;
 using MastercamExtensions.ImportExport;
 using MastercamExtensions.Infrastructure.Services.DocumentManagement;

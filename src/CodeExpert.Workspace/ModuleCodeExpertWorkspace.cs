@@ -26,7 +26,7 @@ using MastercamExtensions.Infrastructure.Services.DocumentManagement;
 
 using Machine.Models;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Prism.Modularity;
 using Prism.Regions;
