@@ -245,6 +245,24 @@ namespace CodeExpert.Workspace.Views {
             }
         }
         
+        public static string RibbonHomeUtilitiesEditNCConfiguration_Label {
+            get {
+                return ResourceManager.GetString("RibbonHomeUtilitiesEditNCConfiguration_Label", resourceCulture);
+            }
+        }
+        
+        public static string RibbonHomeUtilitiesFileCompare_Label {
+            get {
+                return ResourceManager.GetString("RibbonHomeUtilitiesFileCompare_Label", resourceCulture);
+            }
+        }
+        
+        public static string RibbonHomeUtilitiesGroup_Label {
+            get {
+                return ResourceManager.GetString("RibbonHomeUtilitiesGroup_Label", resourceCulture);
+            }
+        }
+        
         public static string RibbonHomeUtilitiesMachineAssembler_KeyTipAccessText {
             get {
                 return ResourceManager.GetString("RibbonHomeUtilitiesMachineAssembler_KeyTipAccessText", resourceCulture);
@@ -314,6 +332,18 @@ namespace CodeExpert.Workspace.Views {
         public static string RibbonHomeUtilitiesMachineHistoryViewer_ScreenTipHeader {
             get {
                 return ResourceManager.GetString("RibbonHomeUtilitiesMachineHistoryViewer_ScreenTipHeader", resourceCulture);
+            }
+        }
+        
+        public static string RibbonHomeUtilitiesMultiStream_Label {
+            get {
+                return ResourceManager.GetString("RibbonHomeUtilitiesMultiStream_Label", resourceCulture);
+            }
+        }
+        
+        public static string RibbonHomeUtilitiesReloadWithEncoding_Label {
+            get {
+                return ResourceManager.GetString("RibbonHomeUtilitiesReloadWithEncoding_Label", resourceCulture);
             }
         }
         
