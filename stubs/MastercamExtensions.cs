@@ -93,40 +93,17 @@ namespace MastercamExtensions.Infrastructure
 namespace MastercamExtensions.Infrastructure.Commands
 {
   /// <summary>
-  /// A command that calls delegates. CanExecuteChanged follows WPF's requery.
+  /// A command that calls delegates, ignoring its parameter.
   /// </summary>
-  public class DelegateCommand : ICommand
+  public class DelegateCommand : DelegateCommand<object>
   {
     /// <summary>
     /// Initializes a new instance of the <see cref="DelegateCommand"/> class.
     /// </summary>
     public DelegateCommand(Action execute, Func<bool> canExecute = null)
+      : base(parameter => execute(), canExecute == null ? null : new Func<object, bool>(parameter => canExecute()))
     {
-      this.execute = execute;
-      this.canExecute = canExecute;
     }
-
-    /// <inheritdoc />
-    public event EventHandler CanExecuteChanged
-    {
-      add { CommandManager.RequerySuggested += value; }
-      remove { CommandManager.RequerySuggested -= value; }
-    }
-
-    /// <inheritdoc />
-    public bool CanExecute(object parameter)
-    {
-      return this.canExecute == null || this.canExecute();
-    }
-
-    /// <inheritdoc />
-    public void Execute(object parameter)
-    {
-      this.execute();
-    }
-
-    private readonly Action execute;
-    private readonly Func<bool> canExecute;
   }
 
   /// <summary>
