@@ -102,13 +102,13 @@ namespace CodeExpert.Workspace
 
     private void UpdateMachineModelImportExportType()
     {
-      var zalviNexImportExportType = this.importExportService.ImportExportTypes.First(t => t.Type == typeof(MachineModel));
-      if (zalviNexImportExportType != null)
+      var machineModelImportExportType = this.importExportService.ImportExportTypes.First(t => t.Type == typeof(MachineModel));
+      if (machineModelImportExportType != null)
       {
         bool isAdministrator = this.roleManager.Role == UserLevels.Administrator;
-        zalviNexImportExportType.CanCreateNew = isAdministrator;
-        zalviNexImportExportType.CanOpen = isAdministrator;
-        zalviNexImportExportType.CanSave = isAdministrator;
+        machineModelImportExportType.CanCreateNew = isAdministrator;
+        machineModelImportExportType.CanOpen = isAdministrator;
+        machineModelImportExportType.CanSave = isAdministrator;
       }
     }
 
@@ -133,8 +133,8 @@ namespace CodeExpert.Workspace
       this.importExportService.RegisterImportExportType(iofDatabaseImportExportType);
       this.UpdateIOFDataBaseImportExportType();
 
-      var zalviNexImportExportType = new ImportExportType(typeof(MachineModel), ModuleStrings.MachineModelImportExportTypeName, ModuleStrings.MachineModelImportExportTypeDescription, Application.Current.TryFindResource("ImageNewDocumentMachineModel64") as ImageSource);
-      this.importExportService.RegisterImportExportType(zalviNexImportExportType);
+      var machineModelImportExportType = new ImportExportType(typeof(MachineModel), ModuleStrings.MachineModelImportExportTypeName, ModuleStrings.MachineModelImportExportTypeDescription, Application.Current.TryFindResource("ImageNewDocumentMachineModel64") as ImageSource);
+      this.importExportService.RegisterImportExportType(machineModelImportExportType);
       this.UpdateMachineModelImportExportType();
 
       var ncCodeImportExportType = new ImportExportType(typeof(NCCodeDocument), ModuleStrings.NCImportExportTypeName, ModuleStrings.NCImportExportTypeDescription, Application.Current.TryFindResource("ImageNewDocumentCode64") as ImageSource);
