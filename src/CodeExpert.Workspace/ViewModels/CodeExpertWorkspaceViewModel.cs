@@ -226,7 +226,7 @@ namespace CodeExpert.Workspace.ViewModels
     private bool CanSetUserRoleCommandExecute(ICheckableCommandParameter parameter)
     {
       parameter.Handled = true;
-      parameter.IsChecked = new bool?(this.roleManager.Role == (UserLevels)parameter.Tag);
+      parameter.IsChecked = this.roleManager.Role == (UserLevels)parameter.Tag;
       return true;
     }
 

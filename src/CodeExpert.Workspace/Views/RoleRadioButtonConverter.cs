@@ -21,9 +21,7 @@ namespace CodeExpert.Workspace.Views
       var availableRoles = (ReadOnlyObservableCollection<UserLevels>)value;
       Func<UserLevels, RadioButton> radioButtonSelector = level =>
       {
-        var temp = new RadioButton { DataContext = level };
-        temp.CommandParameter = new CheckableCommandParameter { Tag = level };
-        return temp;
+        return new RadioButton { DataContext = level, CommandParameter = new CheckableCommandParameter { Tag = level } };
       };
       var roleRadioButtons = new ObservableWrapperCollection<UserLevels, RadioButton>(availableRoles, radioButtonSelector);
       return roleRadioButtons;
