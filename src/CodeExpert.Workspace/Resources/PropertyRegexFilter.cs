@@ -16,8 +16,8 @@ namespace CodeExpert.Workspace.Resources
 
 		static PropertyRegexFilter()
 		{
-			PropertyRegexFilter.PatternProperty = DependencyProperty.Register("Pattern", typeof(string), typeof(PropertyRegexFilter), new PropertyMetadata((object)string.Empty, new PropertyChangedCallback(OnPatternChanged)));
-			PropertyRegexFilter.HasValidPatternPropertyKey = DependencyProperty.RegisterReadOnly("HasValidPattern", typeof(bool), typeof(PropertyRegexFilter), new PropertyMetadata((object)true));
+			PropertyRegexFilter.PatternProperty = DependencyProperty.Register("Pattern", typeof(string), typeof(PropertyRegexFilter), new PropertyMetadata(string.Empty, OnPatternChanged));
+			PropertyRegexFilter.HasValidPatternPropertyKey = DependencyProperty.RegisterReadOnly("HasValidPattern", typeof(bool), typeof(PropertyRegexFilter), new PropertyMetadata(true));
 			PropertyRegexFilter.HasValidPatternProperty = HasValidPatternPropertyKey.DependencyProperty;
 		}
 
@@ -29,7 +29,7 @@ namespace CodeExpert.Workspace.Resources
 			}
 			set
 			{
-				this.SetValue(PatternProperty, (object)value);
+				this.SetValue(PatternProperty, value);
 			}
 		}
 
@@ -41,7 +41,7 @@ namespace CodeExpert.Workspace.Resources
 			}
 			private set
 			{
-				this.SetValue(PropertyRegexFilter.HasValidPatternPropertyKey, (object)value);
+				this.SetValue(PropertyRegexFilter.HasValidPatternPropertyKey, value);
 			}
 		}
 
@@ -50,7 +50,7 @@ namespace CodeExpert.Workspace.Resources
 			if (this.regex == null)
 				return DataFilterResult.Included;
 			IDataModel dataModel = item as IDataModel;
-			if (dataModel == null || dataModel.DisplayName == (string)null)
+			if (dataModel == null || dataModel.DisplayName == null)
 				return this.IncludedFilterResult;
 			if (!this.regex.IsMatch(dataModel.DisplayName))
 				return DataFilterResult.Excluded;
@@ -60,10 +60,10 @@ namespace CodeExpert.Workspace.Resources
 		private static void OnPatternChanged(DependencyObject sender, DependencyPropertyChangedEventArgs eventArgs)
 		{
 			PropertyRegexFilter propertyRegexFilter = (PropertyRegexFilter)sender;
-			bool flag = true;
+			bool hasValidPattern = true;
 			if (string.IsNullOrEmpty(propertyRegexFilter.Pattern))
 			{
-				propertyRegexFilter.regex = (Regex)null;
+				propertyRegexFilter.regex = null;
 			}
 			else
 			{
@@ -73,10 +73,10 @@ namespace CodeExpert.Workspace.Resources
 				}
 				catch (ArgumentException)
 				{
-					flag = false;
+					hasValidPattern = false;
 				}
 			}
-			propertyRegexFilter.HasValidPattern = flag;
+			propertyRegexFilter.HasValidPattern = hasValidPattern;
 			propertyRegexFilter.RaiseFilterChangedEvent();
 		}
 	}

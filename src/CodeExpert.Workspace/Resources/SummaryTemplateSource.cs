@@ -15,14 +15,14 @@ namespace CodeExpert.Workspace.Resources
 
 		static SummaryTemplateSource()
 		{
-			SummaryTemplateSource.MasterSelectorProperty = DependencyProperty.Register("MasterSelector", typeof(DataTemplateSelector), typeof(SummaryTemplateSource), new PropertyMetadata(new PropertyChangedCallback(OnMasterSelectorChanged)));
+			SummaryTemplateSource.MasterSelectorProperty = DependencyProperty.Register("MasterSelector", typeof(DataTemplateSelector), typeof(SummaryTemplateSource), new PropertyMetadata(OnMasterSelectorChanged));
 			SummaryTemplateSource.SummaryTemplateSelectorPropertyKey = DependencyProperty.RegisterReadOnly("SummaryTemplateSelector", typeof(DataTemplateSelector), typeof(SummaryTemplateSource), new PropertyMetadata());
 			SummaryTemplateSource.SummaryTemplateSelectorProperty = SummaryTemplateSelectorPropertyKey.DependencyProperty;
 		}
 
 		public SummaryTemplateSource()
 		{
-			this.SummaryTemplateSelector = (DataTemplateSelector)new SummaryTemplateSource.TemplateSelector(this);
+			this.SummaryTemplateSelector = new SummaryTemplateSource.TemplateSelector(this);
 		}
 
 		public DataTemplateSelector MasterSelector
@@ -33,7 +33,7 @@ namespace CodeExpert.Workspace.Resources
 			}
 			set
 			{
-				this.SetValue(MasterSelectorProperty, (object)value);
+				this.SetValue(MasterSelectorProperty, value);
 			}
 		}
 
@@ -45,7 +45,7 @@ namespace CodeExpert.Workspace.Resources
 			}
 			private set
 			{
-				this.SetValue(SummaryTemplateSelectorPropertyKey, (object)value);
+				this.SetValue(SummaryTemplateSelectorPropertyKey, value);
 			}
 		}
 
@@ -60,10 +60,8 @@ namespace CodeExpert.Workspace.Resources
 
 		private static void OnMasterSelectorChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
 		{
-			SummaryTemplateSource summaryTemplateSource1 = (SummaryTemplateSource)sender;
-			SummaryTemplateSource summaryTemplateSource2 = summaryTemplateSource1;
-			SummaryTemplateSource.TemplateSelector templateSelector = new SummaryTemplateSource.TemplateSelector(summaryTemplateSource1);
-			summaryTemplateSource2.SummaryTemplateSelector = (DataTemplateSelector)templateSelector;
+			SummaryTemplateSource summaryTemplateSource = (SummaryTemplateSource)sender;
+			summaryTemplateSource.SummaryTemplateSelector = new SummaryTemplateSource.TemplateSelector(summaryTemplateSource);
 		}
 	
 		private class TemplateSelector : DataTemplateSelector
@@ -77,7 +75,7 @@ namespace CodeExpert.Workspace.Resources
 
 			public override DataTemplate SelectTemplate(object item, DependencyObject container)
 			{
-				DataTemplate dataTemplate = (DataTemplate)null;
+				DataTemplate dataTemplate = null;
 				DataTemplateSelector masterSelector = this.selectorSource.MasterSelector;
 				if (masterSelector != null)
 					dataTemplate = masterSelector.SelectTemplate(item, container);
@@ -85,7 +83,7 @@ namespace CodeExpert.Workspace.Resources
 				{
 					if (this.selectorSource.DefaultTemplate == null)
 					{
-						this.selectorSource.DefaultTemplate = Application.Current.TryFindResource((object)typeof(PropertyGrid)) is Style style ? Enumerable.FirstOrDefault<Setter>(Enumerable.OfType<Setter>(style.Setters), (Func<Setter, bool>)(s => s.Property == PropertyGrid.SummaryTemplateProperty))?.Value as DataTemplate : (DataTemplate)null;
+						this.selectorSource.DefaultTemplate = Application.Current.TryFindResource(typeof(PropertyGrid)) is Style style ? style.Setters.OfType<Setter>().FirstOrDefault(s => s.Property == PropertyGrid.SummaryTemplateProperty)?.Value as DataTemplate : null;
 					}
 					dataTemplate = this.selectorSource.DefaultTemplate;
 					if (item is IPropertyDescriptorModel descriptorModel && descriptorModel.PropertyDescriptor.PropertyType == typeof(System.Windows.Media.Imaging.BitmapImage))
